@@ -5,7 +5,6 @@ namespace ADODB {
     /// <summary>
     /// Embedded interop type: the Guid and member values must match the COM type library exactly.
     /// </summary>
-    [TypeIdentifier("ef53050b-882e-4776-b643-eda472e8e3f2", "ADODB.CursorTypeEnum")]
     [Guid("0000051B-0000-0010-8000-00AA006D2EA4")]
     public enum CursorTypeEnum {
         adOpenUnspecified = -1,
@@ -19,7 +18,6 @@ namespace ADODB {
     /// Only the members declared here are callable. DispIds and vtable order must stay as they are
     /// for calls to reach the right COM slot.
     /// </summary>
-    [TypeIdentifier]
     [Guid("00000569-0000-0010-8000-00AA006D2EA4")]
     [ComImport]
     [DefaultMember("Value")]
@@ -32,7 +30,6 @@ namespace ADODB {
     }
 
     [Guid("00000564-0000-0010-8000-00AA006D2EA4")]
-    [TypeIdentifier]
     [ComImport]
     public interface Fields : Fields20, Fields15, _Collection, System.Collections.IEnumerable {
         /// <summary>
@@ -41,7 +38,6 @@ namespace ADODB {
         Field this[[In][MarshalAs(UnmanagedType.Struct)] object Index] { [return: MarshalAs(UnmanagedType.Interface)] [DispId(0)] get; }
     }
 
-    [TypeIdentifier("ef53050b-882e-4776-b643-eda472e8e3f2", "ADODB.LockTypeEnum")]
     [Guid("0000051D-0000-0010-8000-00AA006D2EA4")]
     public enum LockTypeEnum {
         adLockUnspecified = -1,
@@ -51,7 +47,6 @@ namespace ADODB {
         adLockBatchOptimistic = 4
     }
 
-    [TypeIdentifier]
     [Guid("00000556-0000-0010-8000-00AA006D2EA4")]
     [ComImport]
     [DefaultMember("Fields")]

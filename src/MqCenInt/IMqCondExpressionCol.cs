@@ -4,7 +4,6 @@ namespace MqCenInt
 	using System.Runtime.InteropServices;
 
 	[Guid("49E690C5-EBF9-4C0D-A0D9-851207336804")]
-	[TypeIdentifier]
 	[ComImport]
 	public interface IMqCondExpressionCol
 	{

@@ -4,7 +4,6 @@ namespace MqCenInt
     using System.Runtime.InteropServices;
 
     [Guid("2370241E-FF9A-4E73-806C-782E205D2AAD")]
-    [TypeIdentifier]
     [ComImport]
     public interface IMqSerializable
     {

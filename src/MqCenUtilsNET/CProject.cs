@@ -14,6 +14,21 @@ namespace MqCenUtilsNET
 		{
 			return GetMainDSType_DataView(DataViewID, FieldCol, null);
 		}
+		/// <summary>
+		/// The store of the first field of the data view, and of MainTableName when it is given;
+		/// cenAny when no field fits.
+		/// </summary>
+		public static MqDBTools404.cenDataStoreType GetMainDSType_DataView(int DataViewID, MqDBTools404.CMqFieldCollection FieldCol, string MainTableName)
+		{
+			foreach (MqDBTools404.CMqField field in FieldCol)
+			{
+				if (field.DataViewID == DataViewID && (MainTableName == null || field.TableName == MainTableName))
+				{
+					return field.DataStoreType;
+				}
+			}
+			return MqDBTools404.cenDataStoreType.cenAny;
+		}
 
 	}
 

@@ -390,6 +390,18 @@ namespace MqCenUtilsNET
 				return -1;
 			}	
 		}
+		public static String GetFieldName(MqCenX20.CMqProject project, int fieldID)
+		{
+			try
+			{
+				return project.Fields.Item(fieldID).FieldName;
+			}
+			catch (Exception e)
+			{
+				MqEventLog.LogError(e);
+				return string.Empty;
+			}
+		}
         public static String GetFieldName(MqCenX20.CMqProject project, string fieldID)
 		{
 			try

@@ -10,7 +10,6 @@ namespace MqCenX20
 	/// Values go straight to COM, so numbering gaps such as 5 must not be filled.
 	/// </summary>
 	[Guid("E8C8E1B7-F0AA-11D4-9773-0001032347A0")]
-	[TypeIdentifier("9c9ec154-03bf-4147-822b-63312c146bc4", "MqCenX20.cenSetting")]
 	public enum cenSetting
 	{
 		cenMonitorInterval = 1,

@@ -7,7 +7,6 @@ namespace MqDBTools404
     /// Values are implicit, 0 through 2, so the order of the members fixes their meaning.
     /// </summary>
     [Guid("AC25F5EB-4227-11D4-9703-00105AA730A1")]
-    [TypeIdentifier("ac25f5e1-4227-11d4-9703-00105aa730a1", "MqDBTools404.cenDSConnectionReturnEnum")]
     public enum cenDSConnectionReturnEnum
     {
         cenDSNoAction,
@@ -20,7 +19,6 @@ namespace MqDBTools404
     /// own, not the union of the others.
     /// </summary>
     [Guid("AC25F5E6-4227-11D4-9703-00105AA730A1")]
-    [TypeIdentifier("ac25f5e1-4227-11d4-9703-00105aa730a1", "MqDBTools404.cenDataStoreType")]
     public enum cenDataStoreType
     {
         cenClientDB = 1,
@@ -44,7 +42,6 @@ namespace MqDBTools404
     }
 
     [Guid("AC25F5E9-4227-11D4-9703-00105AA730A1")]
-    [TypeIdentifier("ac25f5e1-4227-11d4-9703-00105aa730a1", "MqDBTools404.cenProviderType")]
     public enum cenProviderType
     {
         /// <summary>

@@ -8,7 +8,6 @@ namespace MqSQL10 {
 
     [Guid("EF325431-9193-427F-A429-7A443ADE561A")]
     [ComImport]
-    [TypeIdentifier]
     public interface _CMqSQLEngine {
         [DispId(0x60030003)]
         [return: MarshalAs(UnmanagedType.BStr)]
