@@ -10,9 +10,9 @@ namespace MqCenUtilsNET.Tests
 	{
 		private static CMqDataStore Named(cenDataStoreType type, string name)
 		{
-			return Stores.Make(type, "CREATE TABLE tblStore (nID INT, tValue VARCHAR(50)); INSERT INTO tblStore VALUES (1, '" + name + "');" +
-				"CREATE TABLE tblProperty (nID INT, tValue VARCHAR(255)); INSERT INTO tblProperty VALUES (3, '" + name + " property');" +
-				"CREATE TABLE tblCollect (nID INT); INSERT INTO tblCollect VALUES (3); INSERT INTO tblCollect VALUES (7); CREATE TABLE tblEmpty (nID INT);");
+			return Stores.Make(type, "CREATE TABLE tblStore (nID INT, tValue VARCHAR(50)); INSERT INTO tblStore VALUES (1, $name);" +
+				"CREATE TABLE tblProperty (nID INT, tValue VARCHAR(255)); INSERT INTO tblProperty VALUES (3, $name || ' property');" +
+				"CREATE TABLE tblCollect (nID INT); INSERT INTO tblCollect VALUES (3); INSERT INTO tblCollect VALUES (7); CREATE TABLE tblEmpty (nID INT);", name: name);
 		}
 
 		private readonly CMqDataStoreCollection dataStores = Stores.Collection(Named(cenDataStoreType.cenDef, "Def"), Named(cenDataStoreType.cenDat, "Dat"), Named(cenDataStoreType.cenUsers, "Users"));

@@ -13,13 +13,15 @@ namespace MqCenUtilsNET.Tests
 	{
 		internal static readonly string Folder = Directory.CreateTempSubdirectory("MqCenUtilsNET").FullName;
 
-		internal static CMqDataStore Make(cenDataStoreType type, string sql, cenProviderType provider = cenProviderType.cenJetDataStore)
+		internal static CMqDataStore Make(cenDataStoreType type, string sql, cenProviderType provider = cenProviderType.cenJetDataStore, string name = "")
 		{
 			string connectionString = "Data Source=" + Path.Combine(Folder, Guid.NewGuid() + ".db");
 			using (SqliteConnection connection = new SqliteConnection(connectionString))
 			{
 				connection.Open();
-				new SqliteCommand(sql, connection).ExecuteNonQuery();
+				SqliteCommand command = new SqliteCommand(sql, connection);
+				command.Parameters.AddWithValue("$name", name);
+				command.ExecuteNonQuery();
 			}
 			return new CMqDataStore(type, provider, connectionString);
 		}
