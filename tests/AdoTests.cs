@@ -32,6 +32,7 @@ namespace MqCenUtilsNET.Tests
 			Assert.Equal(12.5m, MqCenUtils.IfNullCurrency(row["mCost"]));
 			Assert.Equal(0.25m, MqCenUtils.IfNullCurrency(row["rRate"]));
 			Assert.Equal(0.25, MqCenUtils.IfNullDouble(row["rRate"]));
+			Assert.Equal(12.5, MqCenUtils.IfNullDouble(row["mCost"]));
 			Assert.True(MqCenUtils.IfNullBoolean(row["bDone"]));
 		}
 

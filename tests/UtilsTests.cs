@@ -15,9 +15,9 @@ namespace MqCenUtilsNET.Tests
 		}
 
 		[Fact]
-		public void GetSeperatedString_SkipsLeadingEmptyItemsButSeparatesLaterOnes()
+		public void GetSeperatedString_SkipsEmptyItems()
 		{
-			Assert.Equal("a,,b", MqCenUtils.GetSeperatedString(new string[] { "", "a", null, "b" }, ","));
+			Assert.Equal("a,b", MqCenUtils.GetSeperatedString(new string[] { "", "a", null, "b", "" }, ","));
 		}
 
 		[Fact]
@@ -47,6 +47,7 @@ namespace MqCenUtilsNET.Tests
 		[InlineData("\"Ann Lee\" <ann@example.com>", "Ann Lee", "ann@example.com")]
 		[InlineData("ann@example.com", "", "ann@example.com")]
 		[InlineData("Ann Lee", "", "")]
+		[InlineData("\"Ann Lee\" <ann@example.com> <", "Ann Lee", "ann@example.com")]
 		public void EMailAddressHelper_Parse_SplitsNameAndAddress(string fullAddress, string expectedName, string expectedEmail)
 		{
 			string displayName, email;

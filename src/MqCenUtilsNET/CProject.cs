@@ -86,11 +86,16 @@ namespace MqCenUtilsNET
 		{
 			displayName = System.String.Empty;
 			email = System.String.Empty;
-			// The last angle brackets are used, so a display name may itself hold '<' or '>'.
+			// The last '>' and the last '<' before it are used, so a display name may itself hold
+			// '<' or '>'.
 			int ix = fullAddress.LastIndexOf('<');
             int ix2 = fullAddress.LastIndexOf(">");
-			// Without both brackets, the whole input counts as the address only if it has an '@'
-			// after the first character; otherwise both outputs stay empty.
+			if (ix > ix2 && ix2 != -1)
+			{
+				ix = fullAddress.LastIndexOf('<', ix2);
+			}
+			// Without both brackets in that order, the whole input counts as the address only if it
+			// has an '@' after the first character; otherwise both outputs stay empty.
 			if (ix == -1 || ix2==-1)
 			{
 				ix = fullAddress.LastIndexOf('@');
@@ -117,8 +122,7 @@ namespace MqCenUtilsNET
 						displayName.Length - 1);
                 }
 				displayName = displayName.Trim();
-                // Takes the text between the last '<' and the last '>'. If the '>' comes before
-                // the '<', the length is negative and Substring throws.
+                // Takes the text between the last '>' and the '<' before it.
                 email = fullAddress.Substring(ix + 1, ix2-ix-1);
 				email = email.Trim();
 			}

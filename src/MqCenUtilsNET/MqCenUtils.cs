@@ -438,7 +438,7 @@ namespace MqCenUtilsNET
                     object fieldValue = recordset.Fields[fieldName].Value;
 					if (fieldValue != null)
 					{
-						if (fieldValue == valueToSet)
+						if (fieldValue.Equals(valueToSet))
 						{
 							changed = false;
 						}
@@ -627,7 +627,7 @@ namespace MqCenUtilsNET
 					}
 					if (! converted32)
 					{
-						double cV = (double)field.Value;
+						double cV = Convert.ToDouble(field.Value);
 						returnValue = (decimal) cV;
 					}
 				}
@@ -658,7 +658,7 @@ namespace MqCenUtilsNET
 					} // Just to test if we should
 					if (! converted32)
 					{
-						double cV = (double) fieldValue;
+						double cV = Convert.ToDouble(fieldValue);
 						returnValue = (decimal) cV;
 					}
 				}
@@ -714,7 +714,7 @@ namespace MqCenUtilsNET
 			{
 				if (! IsNullValue(field))
 				{	// Make sure there's a value first
-					returnValue = (double)field.Value;
+					returnValue = Convert.ToDouble(field.Value);
 				}
 				return returnValue;
 			}
@@ -905,7 +905,7 @@ namespace MqCenUtilsNET
 			bool hasBeenFilled = false;
 			foreach (string item in list)
 			{
-				if (hasBeenFilled)
+				if (hasBeenFilled && item != null && item.Length > 0)
 				{
 					returnString += seperator;
 				}

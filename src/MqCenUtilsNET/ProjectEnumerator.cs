@@ -126,6 +126,10 @@ namespace MqCenUtilsNET
                             catch (Exception ex)
                             {
                                 // generally just keep going
+                                if (project != null)
+                                {
+                                    project.CloseProject();
+                                }
                                 project = null;
 
                                 // check for common errors
