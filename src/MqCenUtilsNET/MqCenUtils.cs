@@ -202,8 +202,7 @@ namespace MqCenUtilsNET
 		/* This === GetMaxID in MqCenUtils.cls but returns the next ID instead */
 		public static int GetNewID(Connection connection, string tableName, string fieldName)
 		{
-			string whereClause = string.Empty; // ByVal
-			return GetNewID(connection, tableName, fieldName, whereClause);
+			return GetNewID(connection, tableName, fieldName, string.Empty);
 		}
 		public static int GetNewID(Connection connection, string tableName, string fieldName, string whereClause)
 		{
@@ -259,8 +258,7 @@ namespace MqCenUtilsNET
 
 		public static string Dictionary_ToString(Scripting.Dictionary dictionary, string fieldDelimiter, string childrenFieldDelimiter, bool encodeFields)
 		{
-		    var formatMask = string.Empty;
-			return Dictionary_ToString(dictionary, fieldDelimiter, childrenFieldDelimiter, encodeFields, formatMask);
+			return Dictionary_ToString(dictionary, fieldDelimiter, childrenFieldDelimiter, encodeFields, string.Empty);
 		}
 
         // this was replaced by a much better method: Dictionary_ToString
@@ -351,8 +349,7 @@ namespace MqCenUtilsNET
 
 		public static ADODB.Connection GetDefConnection(MqDBTools404.CMqDataStoreCollection dataStoreCollection)
 		{
-			MqDBTools404.cenDSConnectionReturnEnum type = MqDBTools404.cenDSConnectionReturnEnum.cenDSEnsureOpenConnection;
-			return GetDefConnection(dataStoreCollection, type);
+			return GetDefConnection(dataStoreCollection, MqDBTools404.cenDSConnectionReturnEnum.cenDSEnsureOpenConnection);
 		}
 		public static ADODB.Connection GetDefConnection(MqDBTools404.CMqDataStoreCollection dataStoreCollection, MqDBTools404.cenDSConnectionReturnEnum dsConnection)
 		{
@@ -361,8 +358,7 @@ namespace MqCenUtilsNET
 		}
 		public static ADODB.Connection GetDatConnection(MqDBTools404.CMqDataStoreCollection dataStoreCollection)
 		{
-			MqDBTools404.cenDSConnectionReturnEnum type = MqDBTools404.cenDSConnectionReturnEnum.cenDSEnsureOpenConnection;
-			return GetDatConnection(dataStoreCollection, type);
+			return GetDatConnection(dataStoreCollection, MqDBTools404.cenDSConnectionReturnEnum.cenDSEnsureOpenConnection);
 		}
 		public static ADODB.Connection GetDatConnection(MqDBTools404.CMqDataStoreCollection dataStoreCollection, MqDBTools404.cenDSConnectionReturnEnum dsConnection)
 		{
@@ -406,8 +402,7 @@ namespace MqCenUtilsNET
 		{
 			try
 			{
-				int fieldIDInt = System.Convert.ToInt32(fieldID);
-				return GetFieldName(project, fieldIDInt);
+				return GetFieldName(project, System.Convert.ToInt32(fieldID));
 			}
 			catch (Exception e)
 			{
@@ -614,21 +609,20 @@ namespace MqCenUtilsNET
 			decimal returnValue = 0;
 			try
 			{
-				bool converted32 = false;
+				bool convertedDecimal = false;
 				if (! IsNullValue(field))
 				{
 					try
 					{
 						returnValue = (decimal)field.Value;
-						converted32 = true;
+						convertedDecimal = true;
 					}
 					catch
 					{
 					}
-					if (! converted32)
+					if (! convertedDecimal)
 					{
-						double cV = Convert.ToDouble(field.Value);
-						returnValue = (decimal) cV;
+						returnValue = (decimal)Convert.ToDouble(field.Value);
 					}
 				}
 				return returnValue;
@@ -645,21 +639,20 @@ namespace MqCenUtilsNET
 			decimal returnValue = 0;
 			try
 			{
-				bool converted32 = false;
+				bool convertedDecimal = false;
 				if (fieldValue != null && fieldValue != DBNull.Value)
 				{
 					try
 					{
 						returnValue = (decimal)fieldValue;
-						converted32 = true;
+						convertedDecimal = true;
 					}
 					catch
 					{
 					} // Just to test if we should
-					if (! converted32)
+					if (! convertedDecimal)
 					{
-						double cV = Convert.ToDouble(fieldValue);
-						returnValue = (decimal) cV;
+						returnValue = (decimal)Convert.ToDouble(fieldValue);
 					}
 				}
 				return returnValue;
